@@ -13,6 +13,7 @@ using XUtils.Collections;
 using XUtils.DialogsForm;
 using XUtils.GUIControls;
 using XUtils.Infos;
+using XUtils.Language;
 using XUtils.Security;
 using FrameworkClasses.Common;
 using FrameworkClasses.Common.FrameworkConstants;
