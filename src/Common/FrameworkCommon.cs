@@ -735,12 +735,11 @@ namespace FrameworkClasses.Common
 
             Style buttonTaskStyle = (Style)mainGUI.panelMain.Resources["ButStlTask"];
 
-            // The selected group is marked red by comparing the button text with frmGroupIn.Name;
-            // this matches only when the group name has no entry in the text tables, and is always
-            // black when GetText returns a translated name.
-            foreach (Button button in stackPanelButtons.Children.OfType<Button>())
+            // The selected group is marked red: the group buttons sit in the GroupBox of their
+            // section, each with its FrmGroup as Tag.
+            foreach (Button button in stackPanelButtons.Children.OfType<GroupBox>().SelectMany(groupBox => ((StackPanel)groupBox.Content).Children.OfType<Button>()))
             {
-                button.Foreground = Brushes.GetSolidColorBrush((string)button.Content == frmGroupIn.Name ? Colors.Red : Colors.Black);
+                button.Foreground = Brushes.GetSolidColorBrush(button.Tag == frmGroupIn ? Colors.Red : Colors.Black);
             }
 
             bool taskYes = false;

@@ -130,7 +130,7 @@ namespace FrameworkClasses.GUI
                 TabMonitor.Visibility = (configEnable & EnumConfigEnable.Monitor) != EnumConfigEnable.None ? Visibility.Visible : Visibility.Collapsed;
                 TabUserCode.Visibility = (configEnable & EnumConfigEnable.UserCode) != EnumConfigEnable.None ? Visibility.Visible : Visibility.Collapsed;
                 TabMessageToServer.Visibility = (configEnable & EnumConfigEnable.Message) != EnumConfigEnable.None ? Visibility.Visible : Visibility.Collapsed;
-                TabInfo.Visibility = (configEnable & EnumConfigEnable.Monitor) != EnumConfigEnable.Info ? Visibility.Visible : Visibility.Collapsed;
+                TabInfo.Visibility = (configEnable & EnumConfigEnable.Info) != EnumConfigEnable.None ? Visibility.Visible : Visibility.Collapsed;
                 // Several tabs can be set IsSelected, and the last one set to true ends up
                 // selected. For example, UserInfo together with Monitor opens the Monitor tab.
                 TabDevelopCode.IsSelected = (configEnable & EnumConfigEnable.DevelopCode) != EnumConfigEnable.None;
