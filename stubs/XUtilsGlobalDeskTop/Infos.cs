@@ -11,27 +11,9 @@ namespace XUtils.Infos
     /// </summary>
     public class InfoApp
     {
-        private InfoAppBase baseInfo = new InfoAppBase();
-        private InfoAppDesc desc = new InfoAppDesc();
-        private InfoAppExt ext = new InfoAppExt();
-
-        public InfoAppBase Base
-        {
-            get { return baseInfo; }
-            set { baseInfo = value ?? new InfoAppBase(); }
-        }
-
-        public InfoAppDesc Desc
-        {
-            get { return desc; }
-            set { desc = value ?? new InfoAppDesc(); }
-        }
-
-        public InfoAppExt Ext
-        {
-            get { return ext; }
-            set { ext = value ?? new InfoAppExt(); }
-        }
+        public InfoAppBase Base { get; set; } = new InfoAppBase();
+        public InfoAppDesc Desc { get; set; } = new InfoAppDesc();
+        public InfoAppExt Ext { get; set; } = new InfoAppExt();
 
         /// <summary>
         /// Copies every value that is set (non-empty) in other; the rest stays as it is.
