@@ -88,12 +88,13 @@ namespace XUtils.FileStorage
         }
 
         /// <summary>
-        /// Full path of file in dir below the root; null when no file is named.
+        /// Full path of file in dir below the root; null when no file is named. Leading '/' and
+        /// '\' are dropped, so a dir or file such as "//a/b" stays below the root.
         /// </summary>
         private string FullPath(string dir, string file)
         {
             if (string.IsNullOrEmpty(file)) return null;
-            return Path.Combine(rootFolder, dir ?? string.Empty, file);
+            return Path.Combine(rootFolder, (dir ?? string.Empty).TrimStart('/', '\\'), file.TrimStart('/', '\\'));
         }
 
         private static string ReadText(string path)
@@ -124,7 +125,8 @@ namespace XUtils.FileStorage
 
     /// <summary>
     /// Stand-in for the maker's file server: no network is used; url and script are not used and
-    /// the files are kept in the folder ServerStore/dir beside the program.
+    /// the files are kept in the folder ServerStore/dir beside the program. The server's dirs are
+    /// relative to its root, so each is kept below that folder, even with a leading '/'.
     /// </summary>
     public class FileStorageServer : FileStorageLocal
     {
