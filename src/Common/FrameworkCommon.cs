@@ -1026,8 +1026,8 @@ namespace FrameworkClasses.Common
         /// </summary>
         protected bool StartTaskWithParams(TaskEntry oneItem)
         {
-            // BeginInit and EndInit wrap the rebuild. An early false return leaves BeginInit
-            // without its matching EndInit.
+            // BeginInit and EndInit wrap the rebuild. When the module cannot be created, the
+            // start ends with false after EndInit, back on the group selection.
             mainGUI.GridRoot.BeginInit();
             mainGUI.panelTaskSpaceGrid.Background = oneItem.defaultBackground ? graphicsTheme.GetBrush("BrushTasks") : Brushes.GetSolidColorBrush(Colors.White);
 
@@ -1066,7 +1066,6 @@ namespace FrameworkClasses.Common
                     catch (Exception e)
                     {
                         MessageBox.Show(e.ToString());
-                        return false;
                     }
                 }
                 else
@@ -1078,10 +1077,15 @@ namespace FrameworkClasses.Common
                     catch (Exception e)
                     {
                         MessageBox.Show(e.ToString());
-                        return false;
                     }
                 }
-                if (Modules.IModulesAndTasks[moduleActual.taskType] == null) return false;
+                if (Modules.IModulesAndTasks[moduleActual.taskType] == null)
+                {
+                    moduleActual = null;
+                    mainGUI.GridRoot.EndInit();
+                    PanelMainGroupSelection(frmGroupLast);
+                    return false;
+                }
                 Modules.IModulesAndTasks[moduleActual.taskType].Framework = this;
                 // A new module gets its parameters before the Created action, and again below,
                 // like a reused one.
