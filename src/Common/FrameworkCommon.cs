@@ -275,8 +275,8 @@ namespace FrameworkClasses.Common
             {
             };
 
-            // Keys reach the module only while a task is running; on the group selection screen
-            // IsModuleCorrect is false unless a task was opened earlier.
+            // Keys reach the module only while a task is running; Back clears moduleActual, so on
+            // the group selection screen IsModuleCorrect is false.
             mainGUI.panelTotal.KeyDown += (sender, e) =>
             {
                 if (IsModuleCorrect) Modules.IModulesAndTasks[moduleActual.taskType].TaskKey(FrameworkConstants.EnumKeyAction.Down, e.Key);
@@ -1237,6 +1237,7 @@ namespace FrameworkClasses.Common
                 if (taskGUIItem.canvas != null) taskGUIItem.canvas.Children.Clear();
                 if (taskGUIItem.grid != null) taskGUIItem.grid.Children.Clear();
             }
+            moduleActual = null;
             PanelMainGroupSelection(frmGroupLast);
         }
 
