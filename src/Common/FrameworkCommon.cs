@@ -644,6 +644,8 @@ namespace FrameworkClasses.Common
         protected MainGUI mainGUI;
 
         protected FrmGroup frmGroupLast = null;
+        // Counts the builds of the task panel; a build that a later one replaced stops.
+        private int taskSelectionBuild = 0;
         /// <summary>
         /// Rebuilds the start screen: groups on the left in a 220 px column, tasks of the selected
         /// group on the right. The top row is 95 px and the task control row is hidden.
@@ -732,6 +734,7 @@ namespace FrameworkClasses.Common
         protected async void PanelMainTaskSelection(StackPanel stackPanelButtons, StackPanel stackPanel, FrmGroup frmGroupIn)
         {
             Assembly assemblyFramework = Assembly.GetExecutingAssembly();
+            int build = ++taskSelectionBuild;
 
             Style buttonTaskStyle = (Style)mainGUI.panelMain.Resources["ButStlTask"];
 
@@ -794,9 +797,10 @@ namespace FrameworkClasses.Common
 
                             string fileName = GetDataPathFileSymb(frmTextConfig.File);
                             // Awaiting here returns control to the dispatcher, so later items are
-                            // added after this await completes, and a second group click in
-                            // between can interleave with this build.
+                            // added after this await completes; a build that a later group click
+                            // has replaced in between stops here.
                             string fileContent = await ServerAppDataFiles.LoadFileAsText("", fileName);
+                            if (build != taskSelectionBuild) return;
 
                             #region Content convert
                             string content = fileContent;
