@@ -1414,7 +1414,7 @@ namespace FrameworkClasses.Common
                 Application.Current.MainWindow.ResizeMode = ResizeMode.NoResize;
 
                 Application.Current.MainWindow.Left = sc.WorkingArea.Left;
-                Application.Current.MainWindow.Top = 0;
+                Application.Current.MainWindow.Top = sc.WorkingArea.Top;
                 Application.Current.MainWindow.Width = sc.WorkingArea.Width;
                 Application.Current.MainWindow.Height = sc.WorkingArea.Height;
             }
