@@ -935,8 +935,8 @@ namespace FrameworkClasses.Common
                             Button buttonTask = new Button()
                             {
                                 VerticalAlignment = VerticalAlignment.Center,
-                                Width = 200,
-                                Height = 100,
+                                Width = MainPanelButtonWidth,
+                                Height = MainPanelButtonHeight,
                                 FontSize = 50,
                                 FontWeight = FontWeights.Bold,
                                 Tag = moduleItem,
@@ -994,8 +994,8 @@ namespace FrameworkClasses.Common
                             Button buttonRefItem = new Button()
                             {
                                 VerticalAlignment = VerticalAlignment.Center,
-                                Width = 500,
-                                Height = 50,
+                                Width = MainPanelRefButtonWidth,
+                                Height = MainPanelRefButtonHeight,
                                 Padding = new Thickness(2, 0, 2, 0),
                                 Margin = new Thickness(1),
                                 Tag = frmrefConfig
