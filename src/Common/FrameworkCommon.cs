@@ -36,7 +36,6 @@ namespace FrameworkClasses.Common
     using UniversalStorageV4.AppExt;
     using XUtils.Battery;
     using FrameworkClasses.TaskBase;
-    using FrameworkClasses.ModuleBase;
     using Brushes = XUtils.Graphics.Brushes;
     using Path = System.IO.Path;
 
@@ -290,7 +289,7 @@ namespace FrameworkClasses.Common
 
             mainGUI.GridRoot = GUIComponents.FindVisualChildByName<Grid>(mainGUI.panelTotal, "GridRoot");
 
-            mainGUI.panelMain = (UCPanelMain)(UserControl)(GUIComponents.FindVisualChildByName<UserControl>(mainGUI.panelTotal, "PanelMain"));
+            mainGUI.panelMain = (UCPanelMain)GUIComponents.FindVisualChildByName<UserControl>(mainGUI.panelTotal, "PanelMain");
             mainGUI.panelTaskControl = GUIComponents.FindVisualChildByName<UCPanelTaskControl>(mainGUI.panelTotal, "PanelTaskControl");
             mainGUI.panelTaskSpaceGrid = GUIComponents.FindVisualChildByName<Grid>(mainGUI.panelTotal, "PanelTaskSpaceGrid");
             if (ExtraItems.HasFlag(FrameworkConstants.EnumExtraItems.Battery))
@@ -627,8 +626,7 @@ namespace FrameworkClasses.Common
                                     var value = FrameworkUtils.InvokeDynamic(frmTaskConfig.Class.StartsWith("FrameworkClasses") ? assemblyFrm : assembly, frmTaskConfig.Class, "TaskInternalName", BindingFlags.GetField);
                                     if (value != null)
                                     {
-                                        string s = (string)value;
-                                        keyValuePairsList.Add(new KeyAndValue<string, string>() { Key = s, Value = frmTaskConfig.Texts });
+                                        keyValuePairsList.Add(new KeyAndValue<string, string>() { Key = (string)value, Value = frmTaskConfig.Texts });
                                     }
                                 }
                             }
@@ -766,7 +764,7 @@ namespace FrameworkClasses.Common
                     TextBlock textBlock = new TextBlock()
                     {
                         Text = GetText(frmBlock.Name, "AP"),
-                        FontSize = (double)frmBlock.FontSize,
+                        FontSize = frmBlock.FontSize,
                         Margin = polozkykMargin,
                         Foreground = new SolidColorBrush(frmBlock.color),
                         FontWeight = FontWeights.Bold,
@@ -799,11 +797,10 @@ namespace FrameworkClasses.Common
                             // Awaiting here returns control to the dispatcher, so later items are
                             // added after this await completes; a build that a later group click
                             // has replaced in between stops here.
-                            string fileContent = await ServerAppDataFiles.LoadFileAsText("", fileName);
+                            string content = await ServerAppDataFiles.LoadFileAsText("", fileName);
                             if (build != taskSelectionBuild) return;
 
                             #region Content convert
-                            string content = fileContent;
                             bool ph1 = content.Contains("###AppTextFull###");
                             bool ph2 = content.Contains("###AppAutors###");
                             StringBuilder stringBuilder = null;
@@ -907,7 +904,7 @@ namespace FrameworkClasses.Common
                             {
                                 TextRange textRange = new TextRange(richTextBox.Document.ContentStart, richTextBox.Document.ContentEnd);
 
-                                MemoryStream ms = new MemoryStream(Encoding.UTF8.GetBytes(((ph1 || ph2) ? stringBuilder.ToString() : content)));
+                                MemoryStream ms = new MemoryStream(Encoding.UTF8.GetBytes((ph1 || ph2) ? stringBuilder.ToString() : content));
                                 // The text is loaded as XAML, so the file and every inserted value
                                 // must form valid XAML; a failure shows the exception and leaves
                                 // the box empty.

@@ -166,8 +166,7 @@ namespace FrameworkClasses.GUI
             // holds only the stored type, set up by the ConfigEnable setter.
             if (monitorTypeFiles == null)
             {
-                var monitorsTypesAndFiles = await framework.ServerAppDataFiles.LoadFileAsXmlClass<MonitorsTypesAndFiles>(@"10MonitorConfig", @"MonitorsTypes.xml");
-                monitorTypeFiles = monitorsTypesAndFiles;
+                monitorTypeFiles = await framework.ServerAppDataFiles.LoadFileAsXmlClass<MonitorsTypesAndFiles>(@"10MonitorConfig", @"MonitorsTypes.xml");
                 // Clearing ItemsSource first makes the combo rebuild even if the same list
                 // instance is assigned again.
                 cbMonitorTypes.ItemsSource = null;
@@ -194,8 +193,7 @@ namespace FrameworkClasses.GUI
             // never duplicated.
             if (monitorsFile.monitorsParams == null)
             {
-                var monitorsParams = await framework.ServerAppDataFiles.LoadFileAsXmlClass<MonitorsParams>(@"10MonitorConfig", monitorsFile.monitorsFile + ".xml");
-                monitorsFile.monitorsParams = monitorsParams;
+                monitorsFile.monitorsParams = await framework.ServerAppDataFiles.LoadFileAsXmlClass<MonitorsParams>(@"10MonitorConfig", monitorsFile.monitorsFile + ".xml");
                 // The editable entry is placed at index 0, so the fallback selection in
                 // PosibleMonitorAndParams lands on it when the stored monitor is not in the list.
                 monitorsFile.monitorsParams.Monitors.Insert(0, new MonitorParams() { firm = "Vlastni nastaveni [ " + monitorsFile.monitorsType + " ]" });
@@ -232,8 +230,8 @@ namespace FrameworkClasses.GUI
             // ConfigEnable setter and always loads the values.
             if(!monitorParams.firm.StartsWith("Vlastni nastaveni") || sender == null)
             {
-                nudResX.ValueInt = (int)monitorParams.resWidth;
-                nudResY.ValueInt = (int)monitorParams.resHeight;
+                nudResX.ValueInt = monitorParams.resWidth;
+                nudResY.ValueInt = monitorParams.resHeight;
                 nudSizeX.ValueDouble = monitorParams.sizeWidth;
                 nudSizeY.ValueDouble = monitorParams.sizeHeight;
             }
@@ -312,14 +310,7 @@ namespace FrameworkClasses.GUI
                 FrameworkStatic.SetupInfo.Items.Contact = tbUserInfoContact.Text;
                 FrameworkStatic.SetupInfo.Items.Address = tbUserInfoAddress.Text;
             }
-            if (configEnable == EnumConfigEnable.Message)
-            {
-                this.DialogResult = true;
-            }
-            else
-            {
-                this.DialogResult = true;
-            }
+            this.DialogResult = true;
         }
 
         private void calendar1_DisplayModeChanged(object sender, CalendarModeChangedEventArgs e)

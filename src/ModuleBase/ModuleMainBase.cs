@@ -160,8 +160,7 @@ namespace FrameworkClasses.ModuleBase
                                             // Each task class must expose a public static
                                             // TaskInternalName field; the entry's name comes from
                                             // it.
-                                            object o1 = item.taskType.InvokeMember("TaskInternalName", System.Reflection.BindingFlags.GetField | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Static, null, null, null);
-                                            item.taskName = (string)o1;
+                                            item.taskName = (string)item.taskType.InvokeMember("TaskInternalName", System.Reflection.BindingFlags.GetField | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Static, null, null, null);
                                         }
                                     }
                                 }
