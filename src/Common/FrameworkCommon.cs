@@ -97,7 +97,7 @@ namespace FrameworkClasses.Common
         protected TaskEntry moduleActual;
         private Grid mainControl;
 
-        private Thickness polozkykMargin = new Thickness(20, 0, 20, 0);
+        private Thickness polozkyMargin = new Thickness(20, 0, 20, 0);
         List<Button> actualControlButtons = new List<Button>();
         #endregion
 
@@ -561,7 +561,7 @@ namespace FrameworkClasses.Common
         }
         #endregion
         #endregion
-        #region MainMethods2
+        #region Screens and tasks
         bool uspora = false;
         /// <summary>
         /// Toggles a compact task control row of 20 px. Leaving it restores 80 px with one button
@@ -765,7 +765,7 @@ namespace FrameworkClasses.Common
                     {
                         Text = GetText(frmBlock.Name, "AP"),
                         FontSize = frmBlock.FontSize,
-                        Margin = polozkykMargin,
+                        Margin = polozkyMargin,
                         Foreground = new SolidColorBrush(frmBlock.color),
                         FontWeight = FontWeights.Bold,
                         TextWrapping = TextWrapping.Wrap,
@@ -1261,8 +1261,8 @@ namespace FrameworkClasses.Common
 
             for (int ii = 0; ii < 2; ii++)
             {
-                string[] aro = Modules.IModulesAndTasks[moduleActual.taskType].ControlButtonsToGUI(ii);
-                if (aro == null || aro.Length == 0) continue;
+                string[] buttonTitles = Modules.IModulesAndTasks[moduleActual.taskType].ControlButtonsToGUI(ii);
+                if (buttonTitles == null || buttonTitles.Length == 0) continue;
 
                 if (ii == 1)
                 {
@@ -1270,7 +1270,7 @@ namespace FrameworkClasses.Common
                 }
                 heightSize += 35;
 
-                foreach (string title in aro)
+                foreach (string title in buttonTitles)
                 {
                     // "XXXXX" is a spacer and "@Name" is a label; neither becomes a button or
                     // enters actualControlButtons.
@@ -1316,20 +1316,20 @@ namespace FrameworkClasses.Common
                         {
                             if (IsModuleCorrect)
                             {
-                                string c = (string)((Button)sender).Tag;
+                                string buttonTitle = (string)((Button)sender).Tag;
                                 // FullScr, Back and Info are handled here and never reach the
                                 // module's TaskButton.
-                                if (c == "FullScr")
+                                if (buttonTitle == "FullScr")
                                 {
                                     FullScreen();
                                     return;
                                 }
-                                if (c == "Back")
+                                if (buttonTitle == "Back")
                                 {
                                     Back();
                                     return;
                                 }
-                                if (c == "Info")
+                                if (buttonTitle == "Info")
                                 {
                                     ShowManual(GetFileNameWithLanguageAndExtension(taskEntry.frmTask.Manual, EnumExtensionType.PDF));
                                     return;
@@ -1438,10 +1438,10 @@ namespace FrameworkClasses.Common
         private string GetDataPathFileSymb(string pathIn)
         {
             if (pathIn.IndexOf(':') < 0) return pathIn;
-            string[] sa = pathIn.Split(':');
-            if (sa.Length == 1) return pathIn;
-            FrameworkConstants.EnumDataPathType edataPathType = (FrameworkConstants.EnumDataPathType)Enum.Parse(typeof(FrameworkConstants.EnumDataPathType), sa[0]);
-            return GetDataPathFile(edataPathType, null, sa[1]);
+            string[] pathParts = pathIn.Split(':');
+            if (pathParts.Length == 1) return pathIn;
+            FrameworkConstants.EnumDataPathType edataPathType = (FrameworkConstants.EnumDataPathType)Enum.Parse(typeof(FrameworkConstants.EnumDataPathType), pathParts[0]);
+            return GetDataPathFile(edataPathType, null, pathParts[1]);
         }
 
         /// <summary>
@@ -1521,7 +1521,7 @@ namespace FrameworkClasses.Common
         }
         #endregion
 
-        #region IFramework methotds
+        #region IFramework methods
         public IFileStorage ServerAppAuth
         {
             get
@@ -1630,9 +1630,9 @@ namespace FrameworkClasses.Common
         /// </summary>
         private string PathForFile(string subDir)
         {
-            string ue = UserIdentAndPsw.GetOnlyValidItems(InfoUserStatic.Info.Ident, true, false);
-            if (ue.Length != 10) ue = "0000000000";
-            return InfoUserStatic.Info.TargetArea + '/' + InfoUserStatic.Info.TargetLocation + '/' + (ue.StartsWith("0000") ? "0000" : ue.Substring(0, 2) + '/' + ue.Substring(2, 2)) + '/' + ue.Substring(4, 6) + '/' + subDir;
+            string userIdent = UserIdentAndPsw.GetOnlyValidItems(InfoUserStatic.Info.Ident, true, false);
+            if (userIdent.Length != 10) userIdent = "0000000000";
+            return InfoUserStatic.Info.TargetArea + '/' + InfoUserStatic.Info.TargetLocation + '/' + (userIdent.StartsWith("0000") ? "0000" : userIdent.Substring(0, 2) + '/' + userIdent.Substring(2, 2)) + '/' + userIdent.Substring(4, 6) + '/' + subDir;
         }
 
         /// <summary>

@@ -195,17 +195,17 @@ namespace FrameworkClasses.GUI
             {
                 monitorsFile.monitorsParams = await framework.ServerAppDataFiles.LoadFileAsXmlClass<MonitorsParams>(@"10MonitorConfig", monitorsFile.monitorsFile + ".xml");
                 // The editable entry is placed at index 0, so the fallback selection in
-                // PosibleMonitorAndParams lands on it when the stored monitor is not in the list.
+                // PossibleMonitorAndParams lands on it when the stored monitor is not in the list.
                 monitorsFile.monitorsParams.Monitors.Insert(0, new MonitorParams() { firm = "Vlastni nastaveni [ " + monitorsFile.monitorsType + " ]" });
-                PosibleMonitorAndParams(monitorsFile.monitorsParams.Monitors);
+                PossibleMonitorAndParams(monitorsFile.monitorsParams.Monitors);
             }
             else
             {
-                PosibleMonitorAndParams(monitorsFile.monitorsParams.Monitors);
+                PossibleMonitorAndParams(monitorsFile.monitorsParams.Monitors);
             }
         }
 
-        private void PosibleMonitorAndParams(List<MonitorParams> monitorsParams)
+        private void PossibleMonitorAndParams(List<MonitorParams> monitorsParams)
         {
             cbMonitorNames.ItemsSource = null;
             cbMonitorNames.ItemsSource = monitorsParams;
@@ -256,17 +256,17 @@ namespace FrameworkClasses.GUI
             tbMessage.Text = string.Empty;
         }
 
-        private void ButtonUSDirectotyOnClick(object sender, RoutedEventArgs e)
+        private void ButtonUSDirectoryOnClick(object sender, RoutedEventArgs e)
         {
-            NavigatePath ner = new NavigatePath();
-            ner.NewFolderButtonEnable = false;
-            ner.HeaderText = "Nastaveni adresare s 'ulozistem'";
-            ner.DirPath = tbUSDirectory.Text;
+            NavigatePath navigatePath = new NavigatePath();
+            navigatePath.NewFolderButtonEnable = false;
+            navigatePath.HeaderText = "Nastaveni adresare s 'ulozistem'";
+            navigatePath.DirPath = tbUSDirectory.Text;
             // The text box changes only when the folder picker returns OK; cancelling leaves it as
             // it was.
-            if (ner.Select() == System.Windows.Forms.DialogResult.OK)
+            if (navigatePath.Select() == System.Windows.Forms.DialogResult.OK)
             {
-                tbUSDirectory.Text = ner.DirPath;
+                tbUSDirectory.Text = navigatePath.DirPath;
             }
         }
 

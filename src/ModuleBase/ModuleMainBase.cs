@@ -117,14 +117,14 @@ namespace FrameworkClasses.ModuleBase
                                 // Reads the static TaskEntries field from the framework assembly
                                 // when the class name starts with "FrameworkClasses", otherwise
                                 // from the program assembly.
-                                object o = FrameworkUtils.InvokeDynamic((frmTaskConfig.Class.StartsWith("FrameworkClasses")) ? System.Reflection.Assembly.GetExecutingAssembly() : iFrameworkTask.ProgAppAssembly, frmTaskConfig.Class, "TaskEntries", System.Reflection.BindingFlags.GetField);
-                                if (o != null)
+                                object taskEntries = FrameworkUtils.InvokeDynamic((frmTaskConfig.Class.StartsWith("FrameworkClasses")) ? System.Reflection.Assembly.GetExecutingAssembly() : iFrameworkTask.ProgAppAssembly, frmTaskConfig.Class, "TaskEntries", System.Reflection.BindingFlags.GetField);
+                                if (taskEntries != null)
                                 {
                                     // Entries from framework classes are marked as such; the field
                                     // defaults to true.
                                     if (frmTaskConfig.Class.StartsWith("FrameworkClasses"))
                                     {
-                                        foreach (var item in (TaskEntry[])o)
+                                        foreach (var item in (TaskEntry[])taskEntries)
                                         {
                                             item.notFramework = false;
                                         }
@@ -133,7 +133,7 @@ namespace FrameworkClasses.ModuleBase
                                     {
                                         frmTaskConfig.moduleItems = new List<TaskEntry>();
                                     }
-                                    foreach (var item in (TaskEntry[])o)
+                                    foreach (var item in (TaskEntry[])taskEntries)
                                     {
                                         // An entry without a subTask applies to every
                                         // configuration of the class; otherwise it must match this
